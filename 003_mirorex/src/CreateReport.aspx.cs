@@ -9,7 +9,6 @@ using System.Reflection;
 using IBM.TUAM.Reporting;
 using IBM.TUAM.Data;
 using IBM.TUAM.Messages;
-using IBM.TUAM.Web.Logging;
 
 public partial class CreateReport : IBM.TUAM.Web.UI.Page
 {

@@ -201,7 +201,7 @@ public partial class FavoritesDisplay : IBM.TUAM.Web.UI.Page
             string subDirText = String.Format("{0} - {1}", subDir.Name.Substring(0, 4), subDir.Name.Substring(4));
             TreeNode subNode = new TreeNode(subDirText, subDir.Name, "~/images/folder.gif");
             subNode.SelectAction = TreeNodeSelectAction.Expand;
-            if (subNode.ValuePath.Equals("")) node.ChildNodes.Add(subNode);
+            if (subNode.Parent == null) node.ChildNodes.Add(subNode);
             foreach (FileInfo file in subDir.GetFiles())
             {
                 if (fileName.Equals(System.IO.Path.GetFileNameWithoutExtension(file.FullName),

@@ -346,11 +346,11 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
         }
     }
 
-    public _web MasterPage
+    public ASP.SiteMasterPage MasterPage
     {
         get
         {
-            return Page.Master as _web;
+            return Page.Master as ASP.SiteMasterPage;
         }
     }
     #endregion

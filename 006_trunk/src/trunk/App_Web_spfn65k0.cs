@@ -10,7 +10,6 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Web.Profile;
     using IBM.TUAM.Reporting;
-    using IBM.TUAM.DatabaseUtility;
     using IBM.TUAM.Web.UI;
     using System.IO;
     using IBM.TUAM.Common;
@@ -18,9 +17,6 @@ namespace ASP {
     using System.Text.RegularExpressions;
     using System.Web.Caching;
     using IBM.TUAM.Messages;
-    using IBM.TUAM.UserProfile;
-    using IBM.TUAM.Web.TaskFlow;
-    using IBM.TUAM.Web.UI.Controls;
     using System.Xml;
     
     
@@ -101,7 +97,6 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Web.Profile;
     using IBM.TUAM.Reporting;
-    using IBM.TUAM.DatabaseUtility;
     using IBM.TUAM.Web.UI;
     using System.IO;
     using IBM.TUAM.Common;
@@ -109,9 +104,6 @@ namespace ASP {
     using System.Text.RegularExpressions;
     using System.Web.Caching;
     using IBM.TUAM.Messages;
-    using IBM.TUAM.UserProfile;
-    using IBM.TUAM.Web.TaskFlow;
-    using IBM.TUAM.Web.UI.Controls;
     using System.Xml;
     
     
@@ -250,7 +242,6 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Web.Profile;
     using IBM.TUAM.Reporting;
-    using IBM.TUAM.DatabaseUtility;
     using IBM.TUAM.Web.UI;
     using System.IO;
     using IBM.TUAM.Common;
@@ -258,9 +249,6 @@ namespace ASP {
     using System.Text.RegularExpressions;
     using System.Web.Caching;
     using IBM.TUAM.Messages;
-    using IBM.TUAM.UserProfile;
-    using IBM.TUAM.Web.TaskFlow;
-    using IBM.TUAM.Web.UI.Controls;
     using System.Xml;
     
     

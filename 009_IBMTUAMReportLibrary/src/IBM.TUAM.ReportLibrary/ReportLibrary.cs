@@ -151,7 +151,7 @@ namespace IBM.TUAM {
         }
 
         public static string DrilldownAccountEnd(string accountCode, int accountStart, int accountLength) {
-            if (accountCode.Length < accountLength - accountStart) {
+            if (accountCode.Length < accountStart - 1 + accountLength) {
                 accountCode = accountCode.PadRight(accountLength, MaxAccountCharacter);
             } else {
                 accountCode = accountCode.Substring(accountStart - 1, accountLength);
@@ -385,7 +385,7 @@ namespace IBM.TUAM {
                 InstalledFontCollection fonts = new InstalledFontCollection();
                 foreach (FontFamily family in fonts.Families) {
                     // Stores font on key: localized name, value: ASCII name 
-                    installedFontNames.Add(family.GetName(lcid), family.Name);
+                    installedFontNames[family.GetName(lcid)] = family.Name;
                 }
                 return installedFontNames;
             }

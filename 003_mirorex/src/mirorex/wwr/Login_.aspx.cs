@@ -168,9 +168,9 @@ public class Login_ : IBM.TUAM.Web.UI.Page, System.Web.SessionState.IRequiresSes
     {
         try
         {
-            string result;
+            string result = null;
             
-            args.IsValid = User.ChangePassword(NewPassword.Text, out result);
+            args.IsValid = NewPassword.Text.Equals(ConfirmNewPassword.Text) && User.ChangePassword(NewPassword.Text, out result);
 
             if (!args.IsValid)
             {

@@ -260,7 +260,7 @@ public class PublishedList : IBM.TUAM.Web.UI.Page, System.Web.SessionState.IRequ
             string name = string.Format("{0} - {1}", subDirectory.Name.Substring(0, 4), subDirectory.Name.Substring(4));
             TreeNode nodeSubDirectory = new TreeNode(name, subDirectory.Name, "~/images/folder.gif");
             nodeSubDirectory.SelectAction = TreeNodeSelectAction.Expand;
-            if (nodeSubDirectory.ValuePath.Equals(""))
+            if (nodeSubDirectory.Parent == null)
             {
                 node.ChildNodes.Add(nodeSubDirectory);
             }

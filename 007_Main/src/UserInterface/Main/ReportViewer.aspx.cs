@@ -214,7 +214,7 @@ public partial class _ReportViewer : Page, IRequiresSessionState
                 if (this.PreviousPage.HasInputParameters)
                 {
                     // If the report has InputParameters, then the previous page was an iput page, which will not show the same results after a returh
-                    returnUrl = this.PreviousPage.Request.Url.AbsoluteUri;
+                    returnUrl = new Uri(Request.Url, this.PreviousPage.Request.RawUrl).AbsoluteUri;
                 }
                 else if (this.PreviousPage.Items.Contains("returnUrl") && this.PreviousPage.Items["returnUrl"].ToString().Length > 0)
                 {

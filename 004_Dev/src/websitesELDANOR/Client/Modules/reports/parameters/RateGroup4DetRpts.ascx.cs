@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using IBM.TUAM.Data;
-using IBM.TUAM.Enterprise;
 using IBM.TUAM.Reporting;
 using IBM.TUAM.Messages;
 

@@ -1,0 +1,4 @@
+public partial class Default_
+{
+    protected global::System.Web.UI.WebControls.Label StatusLabel;
+}

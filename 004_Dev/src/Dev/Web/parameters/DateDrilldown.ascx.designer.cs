@@ -1,0 +1,4 @@
+public partial class parameters_DateDrilldown
+{
+    protected global::System.Web.UI.WebControls.CheckBox DateDrillDownCheckBox;
+}

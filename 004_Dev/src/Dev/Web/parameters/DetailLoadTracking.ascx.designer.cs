@@ -1,0 +1,4 @@
+public partial class parameters_DetailLoadTracking
+{
+    protected global::System.Web.UI.WebControls.DropDownList DetailLoadTrackingList;
+}

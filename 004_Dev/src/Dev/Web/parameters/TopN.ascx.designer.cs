@@ -1,0 +1,4 @@
+public partial class parameters_TopN
+{
+    protected global::System.Web.UI.WebControls.TextBox TextBoxTopN;
+}

@@ -1,0 +1,8 @@
+public partial class parameters_YearPeriodStart
+{
+    protected global::System.Web.UI.WebControls.DropDownList YearList;
+
+    protected global::System.Web.UI.WebControls.DropDownList PeriodList;
+
+    protected global::System.Web.UI.WebControls.CustomValidator CustomValidator;
+}

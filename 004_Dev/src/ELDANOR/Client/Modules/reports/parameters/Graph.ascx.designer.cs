@@ -1,0 +1,4 @@
+public partial class parameters_Graph
+{
+    protected global::System.Web.UI.WebControls.DropDownList GraphList;
+}
