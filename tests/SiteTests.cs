@@ -211,6 +211,9 @@ namespace IBM.TUAM.Tests
             session.Get("errors/datasource.aspx");
             Assert.Equal(System.Net.HttpStatusCode.OK, session.Status);
             Assert.Contains("id=\"ErrorLabel\"", session.Html);
+
+            // Any other exception in a page (Publish.aspx without a report) shows the general message.
+            Assert.Contains(SharedMessages.GENERAL_WEB_ERROR.Replace("\n", "<br />"), SiteSession.LoggedOn("jsmith", "jsmith123").Get("Publish.aspx"));
         }
 
         [Fact]
