@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Net;
-using System.Security.Cryptography;
 using System.Security.Principal;
-using System.Text;
 using System.Web;
 using System.Web.SessionState;
 using IBM.TUAM.Common;
@@ -24,7 +22,7 @@ namespace IBM.TUAM.Web
             "SELECT u.UserID, u.UserFullName, g.GroupID, g.AdminGroup, g.LastReportingDate, " +
             "(SELECT MIN(s.AccountStructureName) FROM CIMSUserGroupAccountStructure s WHERE s.GroupID = g.GroupID AND s.GroupDefault = 1) AS AccountStructureName " +
             "FROM CIMSUser u LEFT JOIN CIMSUserToUserGroup ug ON ug.UserID = u.UserID LEFT JOIN CIMSUserGroup g ON g.GroupID = ug.GroupID " +
-            "WHERE u.UserID = @userid{0} ORDER BY ug.GroupID LIMIT 1";
+            "WHERE u.UserID = @userid ORDER BY ug.GroupID LIMIT 1";
 
         private bool isAuthenticated;
         private string name = string.Empty;
@@ -60,7 +58,7 @@ namespace IBM.TUAM.Web
             }
             else
             {
-                row = LoadUserRow(id, password);
+                row = LoadUserRow(id, password ?? string.Empty);
                 user.httpStatusCode = (row != null) ? HttpStatusCode.OK : HttpStatusCode.Unauthorized;
             }
             if (row == null)
@@ -96,36 +94,19 @@ namespace IBM.TUAM.Web
         }
 
         /// <summary>
-        /// The user row (with the first group of the user), or null when there is none or the password does not match.
+        /// The user's row (id, full name, group, Admin role, structure, last reporting date); null when the
+        /// user does not exist or, when a password is given, the password does not match.
         /// </summary>
         private static DataRow LoadUserRow(string id, string password)
         {
-            DbHelper db = new DbHelper();
-            DbParameter[] parameters =
+            DataTable user = (password == null) ? DataCollection.GetUserDataTable(id ?? string.Empty)
+                : DataCollection.GetUserDataTable(id ?? string.Empty, password);
+            if (user.Rows.Count == 0)
             {
-                db.CreateParameter("userid", DbType.String, id ?? string.Empty),
-                db.CreateParameter("password", DbType.String, HashPassword(password ?? string.Empty))
-            };
-            string sql = string.Format(UserSql, (password == null) ? string.Empty : " AND u.Password = @password");
-            DataTable table = db.ExecuteDataTable(sql, (password == null) ? new[] { parameters[0] } : parameters);
-            return (table.Rows.Count > 0) ? table.Rows[0] : null;
-        }
-
-        /// <summary>
-        /// Lower-case hex SHA-256 of the UTF-8 password, as CIMSUser.Password keeps it.
-        /// </summary>
-        private static string HashPassword(string password)
-        {
-            using (SHA256 sha = SHA256.Create())
-            {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(password));
-                StringBuilder hex = new StringBuilder(hash.Length * 2);
-                foreach (byte b in hash)
-                {
-                    hex.Append(b.ToString("x2"));
-                }
-                return hex.ToString();
+                return null;
             }
+            DbHelper db = new DbHelper();
+            return db.ExecuteDataTable(UserSql, new[] { db.CreateParameter("userid", DbType.String, user.Rows[0]["UserID"]) }).Rows[0];
         }
 
         /// <summary>
@@ -162,9 +143,9 @@ namespace IBM.TUAM.Web
                 return false;
             }
             DbHelper db = new DbHelper();
-            int count = db.ExecuteNonQuery("UPDATE CIMSUser SET Password = @password WHERE UserID = @userid", new[]
+            int count = db.ExecuteNonQuery("UPDATE CIMSUser SET Password = encode(sha256(convert_to(@password, 'UTF8')), 'hex') WHERE UserID = @userid", new[]
             {
-                db.CreateParameter("password", DbType.String, HashPassword(newPassword)),
+                db.CreateParameter("password", DbType.String, newPassword),
                 db.CreateParameter("userid", DbType.String, name)
             });
             result = (count == 1) ? string.Empty : WebLabels.ChangePasswordException;
