@@ -8,6 +8,7 @@ using System.Web;
 using IBM.TUAM.Data;
 using IBM.TUAM.Messages;
 using Xunit;
+using static IBM.TUAM.Tests.SiteSession;
 
 namespace IBM.TUAM.Tests
 {
@@ -54,9 +55,6 @@ namespace IBM.TUAM.Tests
 
         // Presses OK with the values given as control ID, value pairs (null unchecks a check box).
         private static string Submit(SiteSession session, params string[] pairs) => session.Post("SubmitButton", Values(pairs));
-
-        private static Dictionary<string, string> Values(params string[] pairs) =>
-            Enumerable.Range(0, pairs.Length / 2).ToDictionary(i => pairs[2 * i], i => pairs[2 * i + 1]);
 
         // The rows of a data set as the viewer shows them.
         private static List<string[]> Rows(string html, string dataSet)

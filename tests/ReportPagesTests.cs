@@ -9,6 +9,7 @@ using System.Web;
 using IBM.TUAM.Data;
 using IBM.TUAM.Messages;
 using Xunit;
+using static IBM.TUAM.Tests.SiteSession;
 
 namespace IBM.TUAM.Tests
 {
@@ -46,13 +47,6 @@ namespace IBM.TUAM.Tests
             {
                 Execute("INSERT INTO CIMSUserProfile (UserID, ItemName, ItemValue) VALUES (@p0, @p1, @p2)", row.ItemArray);
             }
-        }
-
-        private static Dictionary<string, string> Values(params string[] pairs)
-        {
-            Dictionary<string, string> values = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < pairs.Length; i += 2) values[pairs[i]] = pairs[i + 1];
-            return values;
         }
 
         private static DataTable Query(string sql)

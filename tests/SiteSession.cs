@@ -33,6 +33,19 @@ namespace IBM.TUAM.Tests
             return session;
         }
 
+        /// <summary>
+        /// Form values by control ID, from pairs: id1, value1, id2, value2...
+        /// </summary>
+        public static Dictionary<string, string> Values(params string[] pairs)
+        {
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+            {
+                values[pairs[i]] = pairs[i + 1];
+            }
+            return values;
+        }
+
         public string Get(string path, string accept = null)
         {
             return Send(new Uri(new Uri(TestEnvironment.SiteUrl), path), null, accept);

@@ -6,6 +6,7 @@ using System.IO;
 using IBM.TUAM.Data;
 using IBM.TUAM.Messages;
 using Xunit;
+using static IBM.TUAM.Tests.SiteSession;
 
 namespace IBM.TUAM.Tests
 {
@@ -15,16 +16,6 @@ namespace IBM.TUAM.Tests
     /// </summary>
     public class SiteTests
     {
-        private static Dictionary<string, string> Values(params string[] pairs)
-        {
-            Dictionary<string, string> values = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < pairs.Length; i += 2)
-            {
-                values[pairs[i]] = pairs[i + 1];
-            }
-            return values;
-        }
-
         private static void Sql(string sql, params string[] nameValues)
         {
             TestEnvironment.UseRegistry();
