@@ -46,6 +46,8 @@ namespace IBM.TUAM.Tests
 
         private static string Money(string where) => Scalar("SELECT COALESCE(SUM(MoneyValue), 0) FROM CIMSSummary WHERE " + where);
 
+        private const string Jsmiths = "AccountCode LIKE '10%' AND "; // the accounts of jsmith's group USERS
+
         private static SiteSession Open(string user, string reportFile, string query = "")
         {
             SiteSession session = SiteSession.LoggedOn(user, user + "123");
@@ -62,7 +64,7 @@ namespace IBM.TUAM.Tests
             Match table = Regex.Match(html, "<h3>" + dataSet + "</h3>\\s*<table[^>]*>(.*?)</table>", RegexOptions.Singleline);
             Assert.True(table.Success, "No data set " + dataSet + " in the viewer; messages: " + Summary(html));
             return Regex.Matches(table.Groups[1].Value, "<tr>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>()
-                .Select(row => Regex.Matches(row.Groups[1].Value, "<td>(.*?)</td>").Cast<Match>().Select(c => HttpUtility.HtmlDecode(c.Groups[1].Value)).ToArray())
+                .Select(row => Regex.Matches(row.Groups[1].Value, "<td>(.*?)</td>").Cast<Match>().Select(c => HttpUtility.HtmlDecode(Regex.Replace(c.Groups[1].Value, "<[^>]*>", ""))).ToArray())
                 .Where(cells => cells.Length > 0).ToList();
         }
 
@@ -92,6 +94,8 @@ namespace IBM.TUAM.Tests
                 Disabled = m.Groups[1].Value.Contains("disabled")
             }).ToList();
         }
+
+        private static string Chosen(SiteSession session, string id) => Options(session, id).Single(o => o.Selected).Value;
 
         private static string TextBox(SiteSession session, string id)
         {
@@ -200,45 +204,40 @@ namespace IBM.TUAM.Tests
             Assert.Equal(Money("AccountCode = '202000001' AND AccountingStartDate = '2026-10-01'"), Rows(html, "Invoice")[5][4]);
         }
 
-        // Rate codes, rate groups and identifiers (RateCode, RateCodeS1, RateGroup, RateGroup4DetRpts, Ident1, AllIdent1, IdentNumber)
+        // Rate codes, rate groups and identifiers (RateCode, RateGroup, Ident1, IdentNumber; RateCodeS1 is on P06, RateGroup4DetRpts
+        // on P05, AllIdent1 on P04): each control shows the user's last choice when he comes back.
 
         [Fact]
-        public void RateCodesAndRateGroups()
+        public void RateCodeAndRateGroupAreRemembered()
         {
             SiteSession session = Open("jsmith", Rates);
             Assert.Equal(new[] { "CPUHRS", "CPUIO", "DISKGB", "DISKIO", "MEMGBH", "TAPEGB" }, Options(session, "RateCodeList").Select(o => o.Value));
-            Assert.Equal("CPUHRS - CPU hours", Options(session, "RateCode1List")[0].Text);
-            Assert.Equal(new[] { "0", WebLabels.NotUsed }, new[] { Options(session, "RateCode2List")[0].Value, Options(session, "RateCode2List")[0].Text });
-            Assert.Equal(new[] { "CPU and memory", "Disk and tape storage" }, Options(session, "RateGroup$RateGroupList").Select(o => o.Text));
-            Assert.Equal(new[] { "3", "1", "2" }, Options(session, "IdentifierList").Select(o => o.Value));
-            session.Post("$RateGroup4DetRpts$RateGroupList", Values("RateGroup4DetRpts$RateGroupList", "2"));
-            Assert.Equal(new[] { "5", "1", "4" }, Options(session, "IdentifierList").Select(o => o.Value));
-            string html = Submit(session, "RateCodeList", "DISKGB", "RateCode1List", "CPUHRS", "RateCode2List", "TAPEGB",
-                "RateGroup$RateGroupList", "1", "IdentifierList", "5");
-            Assert.Equal(new[] { "DISKGB", "Disk GB days", Scalar("SELECT SUM(ResourceUnits) FROM CIMSSummary WHERE RateCode = 'DISKGB'"), Money("RateCode = 'DISKGB'") },
-                Rows(html, "RateCode")[0].Take(4));
-            Assert.Equal(new[] { "CPUHRS", "TAPEGB" }, Column(html, "RateCodes", 0));
-            Assert.Equal(new[] { "CPUHRS", "CPUIO", "MEMGBH" }, Column(html, "RateGroup", 1));
-            Assert.Equal(Money("RateCode = 'MEMGBH'"), Rows(html, "RateGroup")[2][2]);
-            Assert.Equal(new[] { "Disk and tape storage 1 DISKGB 2 Storage class True", "Disk and tape storage 2 DISKIO 0 Storage class False",
-                "Disk and tape storage 3 TAPEGB 2 Storage class False" }, Rows(html, "GroupRates").Select(r => string.Join(" ", r)));
+            Assert.Equal(new[] { "CPU and memory", "Disk and tape storage" }, Options(session, "RateGroupList").Select(o => o.Text));
+            string html = Submit(session, "RateCodeList", "DISKGB", "RateGroupList", "2");
+            Assert.Equal(new[] { "DISKGB", "Disk GB days", Scalar("SELECT SUM(ResourceUnits) FROM CIMSSummary WHERE " + Jsmiths + "RateCode = 'DISKGB'"),
+                Money(Jsmiths + "RateCode = 'DISKGB'") }, Rows(html, "RateCode")[0].Take(4));
+            Assert.Equal(new[] { "DISKGB", "DISKIO", "TAPEGB" }, Column(html, "RateGroup", 1));
+            Assert.Equal(Money(Jsmiths + "RateCode = 'TAPEGB'"), Rows(html, "RateGroup")[2][2]);
+            session = Open("jsmith", Rates);
+            Assert.Equal(new[] { "DISKGB", "2" }, new[] { Chosen(session, "RateCodeList"), Chosen(session, "RateGroupList") });
         }
 
         [Fact]
-        public void IdentifiersOfTheRateDrilledInto()
+        public void IdentifiersOfTheRateDrilledIntoByItsLink()
         {
             SiteSession session = Open("jsmith", Rates);
-            session.Get(Rows(Submit(session, "RateCodeList", "CPUHRS"), "RateCode")[0][4]);
+            string html = Submit(session, "RateCodeList", "CPUHRS"), link = Rows(html, "RateCode")[0][4];
+            Assert.Contains("<td><a href=\"" + HttpUtility.HtmlEncode(link) + "\" target=\"_blank\">", html);
+            session.Get(link);
             Assert.Equal(new[] { "998", "999", "3", "1", "2" }, Options(session, "Ident1List").Select(o => o.Value));
             Assert.Equal(new[] { WebLabels.AccountingDates, WebLabels.UsageDates }, Options(session, "Ident1List").Take(2).Select(o => o.Text));
             Assert.Equal(WebLabels.Optional, Options(session, "Ident2List")[0].Text);
-            Assert.Equal(new[] { "3", "5", "1", "2", "4" }, Options(session, "AllIdent1List").Select(o => o.Value));
-            Assert.Equal(new[] { "0", WebLabels.NotUsed }, new[] { Options(session, "AllIdent2List")[0].Value, Options(session, "AllIdent2List")[0].Text });
             Assert.Equal(new[] { "3", "1", "2" }, Options(session, "IdentifierList").Select(o => o.Value));
-            string html = Submit(session, "Ident1List", "999", "Ident2List", "2", "AllIdent1List", "4", "AllIdent3List", "5", "IdentifierList", "1");
+            html = Submit(session, "Ident1List", "999", "Ident2List", "2", "IdentifierList", "1");
             Assert.Equal(new[] { "1 999 " + WebLabels.UsageDates + " ", "2 2 User ID USERID" }, Rows(html, "Ident").Select(r => string.Join(" ", r)));
-            Assert.Equal(new[] { "1 4 VOLSER Volume serial", "3 5 STORCLASS Storage class" }, Rows(html, "AllIdent").Select(r => string.Join(" ", r)));
             Assert.Equal(new[] { "1", "System ID", "CPUHRS CPUIO DISKGB DISKIO MEMGBH" }, Rows(html, "IdentNumber").Single());
+            session.Get(link);
+            Assert.Equal(new[] { "999", "2" }, new[] { Chosen(session, "Ident1List"), Chosen(session, "Ident2List") });
         }
 
         [Fact]
@@ -262,16 +261,39 @@ namespace IBM.TUAM.Tests
             Assert.Equal((DateTime.Today.Year + 1).ToString(), Options(jsmith, "YearList").Last().Value);
             List<string[]> periods = Rows(Submit(jsmith, "YearList", "2026"), "Periods");
             Assert.Equal(Enumerable.Range(1, 10).Select(p => p.ToString()), periods.Select(p => p[1]));
-            Assert.Equal(new[] { "2026-10-31", Money("AccountingStartDate = '2026-10-01'") }, new[] { periods[9][3], periods[9][5] });
+            Assert.Equal(new[] { "2026-10-31", Money(Jsmiths + "AccountingStartDate = '2026-10-01'") }, new[] { periods[9][3], periods[9][5] });
             AssertRefused(Submit(Open("jsmith", Year), "YearList", "2027"), PastLastReportingDate);
             Assert.Equal(12, Rows(Submit(Open("admin", Year), "YearList", "2026"), "Periods").Count);
             Assert.Equal(new[] { "0" }, Column(Submit(Open("admin", Year), "YearList", "2027"), "Periods", 5).Distinct());
             jsmith = Open("jsmith", Period);
             Assert.Equal(12, Options(jsmith, "PeriodList").Count);
-            Assert.Equal(new[] { "2026", "10", "2026-10-01", "2026-10-31", Scalar("SELECT COUNT(*) FROM CIMSSummary WHERE AccountingStartDate = '2026-10-01'"),
-                Money("AccountingStartDate = '2026-10-01'") }, Rows(Submit(jsmith, "YearList", "2026", "PeriodList", "10"), "Period").Single());
+            Assert.Equal(new[] { "2026", "10", "2026-10-01", "2026-10-31", Scalar("SELECT COUNT(*) FROM CIMSSummary WHERE " + Jsmiths + "AccountingStartDate = '2026-10-01'"),
+                Money(Jsmiths + "AccountingStartDate = '2026-10-01'") }, Rows(Submit(jsmith, "YearList", "2026", "PeriodList", "10"), "Period").Single());
             AssertRefused(Submit(Open("jsmith", Period), "YearList", "2026", "PeriodList", "11"), PastLastReportingDate);
             Assert.Equal(Money("AccountingStartDate = '2026-11-01'"), Rows(Submit(Open("admin", Period), "YearList", "2026", "PeriodList", "11"), "Period").Single()[5]);
+        }
+
+        [Fact]
+        public void RatesOfARateGroupGraphAndAnyIdentifiersAreRemembered()
+        {
+            SiteSession session = Open("jsmith", Period);
+            Assert.Equal(new[] { "3", "1", "2" }, Options(session, "IdentifierList").Select(o => o.Value));
+            session.Post("$RateGroupList", Values("RateGroupList", "2"));
+            Assert.Equal(new[] { "5", "1", "4" }, Options(session, "IdentifierList").Select(o => o.Value));
+            Assert.Equal(new[] { "Disk and tape storage 1 DISKGB 2 Storage class True", "Disk and tape storage 2 DISKIO 0 Storage class False",
+                "Disk and tape storage 3 TAPEGB 2 Storage class False" }, Rows(Submit(session, "YearList", "2026", "PeriodList", "10", "IdentifierList", "5"), "GroupRates").Select(r => string.Join(" ", r)));
+            session = Open("jsmith", Period);
+            Assert.Equal(new[] { "2", "5" }, new[] { Chosen(session, "RateGroupList"), Chosen(session, "IdentifierList") });
+
+            session = Open("jsmith", Year);
+            Assert.Equal(new[] { "3", "5", "1", "2", "4" }, Options(session, "AllIdent1List").Select(o => o.Value));
+            Assert.Equal(new[] { "0", WebLabels.NotUsed }, new[] { Options(session, "AllIdent2List")[0].Value, Options(session, "AllIdent2List")[0].Text });
+            string html = Submit(session, "YearList", "2026", "GraphList", "Y", "AllIdent1List", "4", "AllIdent3List", "5");
+            Assert.Equal(new[] { "CPU", "STORAGE" }, Column(html, "Graph", 0));
+            Assert.Equal(new[] { "1 4 VOLSER Volume serial", "3 5 STORCLASS Storage class" }, Rows(html, "AllIdent").Select(r => string.Join(" ", r)));
+            Assert.Empty(Rows(Submit(Open("jsmith", Year), "YearList", "2026", "GraphList", "N"), "Graph"));
+            session = Open("jsmith", Year);
+            Assert.Equal(new[] { "N", "4", "5" }, new[] { Chosen(session, "GraphList"), Chosen(session, "AllIdent1List"), Chosen(session, "AllIdent3List") });
         }
 
         [Fact]
@@ -279,9 +301,14 @@ namespace IBM.TUAM.Tests
         {
             SiteSession jsmith = Open("jsmith", Variance);
             Assert.Equal(new[] { WebLabels.PreviousPeriod, WebLabels.LastYear }, Options(jsmith, "CompareList").Select(o => o.Text));
-            List<string[]> rows = Rows(Submit(jsmith, "YearList", "2026", "MonthList", "3", "CompareList", "1"), "Variance");
-            Assert.Equal(new[] { "2026-03-01", "2026-03-31", Money("StartDate >= '2026-03-01' AND EndDate <= '2026-03-31'") }, rows[0].Skip(2));
-            Assert.Equal(new[] { "2026-02-01", "2026-02-28", Money("StartDate >= '2026-02-01' AND EndDate <= '2026-02-28'") }, rows[1].Skip(2));
+            Assert.Equal("CPUHRS - CPU hours", Options(jsmith, "RateCode1List")[0].Text);
+            Assert.Equal(new[] { "0", WebLabels.NotUsed }, new[] { Options(jsmith, "RateCode2List")[0].Value, Options(jsmith, "RateCode2List")[0].Text });
+            string html = Submit(jsmith, "YearList", "2026", "MonthList", "3", "CompareList", "1", "RateCode1List", "MEMGBH", "RateCode2List", "TAPEGB");
+            List<string[]> rows = Rows(html, "Variance");
+            Assert.Equal(new[] { "2026-03-01", "2026-03-31", Money(Jsmiths + "StartDate >= '2026-03-01' AND EndDate <= '2026-03-31'") }, rows[0].Skip(2));
+            Assert.Equal(new[] { "2026-02-01", "2026-02-28", Money(Jsmiths + "StartDate >= '2026-02-01' AND EndDate <= '2026-02-28'") }, rows[1].Skip(2));
+            Assert.Equal(new[] { "MEMGBH", "TAPEGB" }, Column(html, "RateCodes", 0));
+            Assert.Equal(new[] { "MEMGBH", "TAPEGB" }, new[] { Chosen(Open("jsmith", Variance), "RateCode1List"), Chosen(Open("jsmith", Variance), "RateCode2List") });
             rows = Rows(Submit(Open("jsmith", Variance), "YearList", "2026", "MonthList", "1", "CompareList", "1"), "Variance");
             Assert.Equal(new[] { "2025-12-01", "2025-12-31", "0" }, rows[1].Skip(2));
             rows = Rows(Submit(Open("jsmith", Variance), "YearList", "2026", "MonthList", "3", "CompareList", "2"), "Variance");
@@ -289,12 +316,12 @@ namespace IBM.TUAM.Tests
             AssertRefused(Submit(Open("jsmith", Variance), "YearList", "2026", "MonthList", "11"), PastLastReportingDate);
         }
 
-        // The rest (TopN, TransactionType, TransIDStart, StartValue, InvoiceNumber, Graph, DateDrillDown, DetailLoadTracking)
+        // The rest (TopN, TransactionType, TransIDStart, StartValue, InvoiceNumber, DateDrillDown, DetailLoadTracking)
 
         [Fact]
         public void TopNIsOneToTen()
         {
-            string top = Money("TRUE GROUP BY AccountCode, RateCode ORDER BY 1 DESC LIMIT 1");
+            string top = Money(Jsmiths + "TRUE GROUP BY AccountCode, RateCode ORDER BY 1 DESC LIMIT 1");
             foreach (string[] topN in new[] { new[] { "3", "3" }, new[] { "25", "10" }, new[] { "0", "10" } })
             {
                 List<string[]> rows = Rows(Submit(Open("jsmith", Details), "TextBoxTopN", topN[0]), "TopN");
@@ -309,14 +336,14 @@ namespace IBM.TUAM.Tests
             SiteSession session = Open("jsmith", Details);
             Assert.Equal(new[] { "A", "M", "R", "C" }, Options(session, "TransactionTypeList").Select(o => o.Value));
             Assert.Equal(new[] { WebLabels.All, WebLabels.Miscellaneous, WebLabels.Recurring, WebLabels.Credit }, Options(session, "TransactionTypeList").Select(o => o.Text));
-            Assert.Equal(new[] { "T0002", "T0003" }, Column(Submit(session, "TransactionTypeList", "R"), "Transactions", 0));
+            Assert.Equal(new[] { "T0002" }, Column(Submit(session, "TransactionTypeList", "R"), "Transactions", 0));
             string html = Submit(Open("jsmith", Details), "TransactionTypeList", "A", "TransIDStart$StartValueTextBox", "T0003", "TransIDStart$EndValueTextBox", "T0",
                 "StartValue$StartValueTextBox", "CPUH", "StartValue$EndValueTextBox", "D");
-            Assert.Equal(new[] { "T0003", "T0004", "T0005", "T0006" }, Column(html, "Transactions", 0));
+            Assert.Equal(new[] { "T0006" }, Column(html, "Transactions", 0));
             Assert.Contains("<p>TransIDEnd: T0~~~~</p>", html);
             Assert.Equal(new[] { "CPUHRS", "CPUIO", "DISKGB", "DISKIO" }, Column(html, "Rates", 0));
             Assert.Equal(6, Rows(Submit(Open("jsmith", Details), "StartValue$StartValueTextBox", "", "StartValue$EndValueTextBox", ""), "Rates").Count);
-            Assert.Equal(new[] { "1001", "10", "Finance", "2026-10-01", "2026-10-31", Money("AccountCode LIKE '10%' AND AccountingStartDate = '2026-10-01'") },
+            Assert.Equal(new[] { "1001", "10", "Finance", "2026-10-01", "2026-10-31", Money(Jsmiths + "AccountingStartDate = '2026-10-01'") },
                 Rows(Submit(Open("jsmith", Details), "InvoiceNumberTextBox", "1001"), "Invoice").Single());
             html = Submit(Open("jsmith", Details), "InvoiceNumberTextBox", "10O1");
             Assert.DoesNotContain("class=\"report\"", html);
@@ -325,19 +352,17 @@ namespace IBM.TUAM.Tests
         }
 
         [Fact]
-        public void GraphDateDrillDownAndLoad()
+        public void DateDrillDownAndLoad()
         {
             SiteSession session = Open("jsmith", Details);
             List<Option> loads = Options(session, "DetailLoadTrackingList");
             Assert.Equal(Scalar("SELECT COUNT(*) FROM CIMSLoadTracking WHERE DetailRecords > 0 AND EndDate <= '2026-10-31'"), loads.Count.ToString());
             Assert.Equal(Scalar("SELECT COUNT(*) FROM CIMSLoadTracking WHERE DetailRecords > 0"), Options(Open("admin", Details), "DetailLoadTrackingList").Count.ToString());
-            string html = Submit(session, "GraphList", "Y", "DateDrillDownCheckBox", "on", "DetailLoadTrackingList", "5");
-            Assert.Equal(new[] { "CPU", "STORAGE" }, Column(html, "Graph", 0));
+            string html = Submit(session, "DateDrillDownCheckBox", "on", "DetailLoadTrackingList", "5");
             Assert.Equal(Enumerable.Range(1, 11).Select(m => "2026-" + m.ToString("00")), Column(html, "DateDrillDown", 0));
-            Assert.Equal(new[] { "5", "VMWARE", "2026-03-01", "2026-03-31", "18", Money("LoadTrackingUID = 5") }, Rows(html, "Load").Single());
-            html = Submit(Open("jsmith", Details), "GraphList", "N", "DateDrillDownCheckBox", null);
-            Assert.Empty(Rows(html, "Graph"));
-            Assert.Equal(new[] { "Total " + Money("TRUE") }, Rows(html, "DateDrillDown").Select(r => string.Join(" ", r)));
+            Assert.Equal(new[] { "5", "VMWARE", "2026-03-01", "2026-03-31", "9", Money(Jsmiths + "LoadTrackingUID = 5") }, Rows(html, "Load").Single());
+            html = Submit(Open("jsmith", Details), "DateDrillDownCheckBox", null);
+            Assert.Equal(new[] { "Total " + Money(Jsmiths + "TRUE") }, Rows(html, "DateDrillDown").Select(r => string.Join(" ", r)));
         }
     }
 }

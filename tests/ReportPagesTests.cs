@@ -181,7 +181,7 @@ WHERE s.AccountCode = '" + account + "' AND r.RateGroupID = 1 AND s.StartDate = 
             string url = "report.aspx?reportId=2&reportFile=S001.rdl&reportName=Rate+Spreadsheet&type=spreadsheets&UsageYear=2026&RateCategory=2&Rates=DISKGB,TAPEGB";
             string xls = session.Get(url, "application/vnd.ms-excel, */*");
             Assert.StartsWith("application/vnd.ms-excel", session.ContentType);
-            Assert.Contains(">" + Text(Query("SELECT SUM(ResourceUnits) FROM CIMSSummary WHERE RateCode = 'DISKGB'").Rows[0][0]) + "<", xls);
+            Assert.Contains(">" + Text(Query("SELECT SUM(ResourceUnits) FROM CIMSSummary WHERE RateCode = 'DISKGB' AND AccountCode LIKE '10%'").Rows[0][0]) + "<", xls); // jsmith's accounts
             Assert.Contains(">TAPEGB<", xls);
             Assert.DoesNotContain("DISKIO", xls);
             Assert.DoesNotContain("CPUHRS", xls);
@@ -238,13 +238,15 @@ WHERE s.AccountCode = '" + account + "' AND r.RateGroupID = 1 AND s.StartDate = 
             }
             Assert.DoesNotContain("user%2fadmin", jsmith.Get("PublishedList.aspx"));
 
-            // Opening the published definition runs it; another user may not open it.
-            admin.Get(open);
-            html = admin.Post("SubmitButton", Values("AccountPrefix$ParameterTextBox", "20", "UsageFrom$ParameterDatePopup$DateTextBox", "2026-03-01",
-                "UsageTo$ParameterDatePopup$DateTextBox", "2026-03-31", "MinimumUnits$ParameterTextBox", "0", "IncludeStorage$ParameterDropDown", "True"));
+            // Opening the published definition runs it with its published values, not the user's last ones; another user may not open it.
+            admin.Get(R001);
+            admin.Post("SubmitButton", Values("AccountPrefix$ParameterTextBox", "20", "UsageFrom$ParameterDatePopup$DateTextBox", "2026-05-01",
+                "UsageTo$ParameterDatePopup$DateTextBox", "2026-05-31", "MinimumUnits$ParameterTextBox", "0", "IncludeStorage$ParameterDropDown", "True"));
+            html = admin.Get(open);
             string ran = HttpUtility.ParseQueryString(new Uri(admin.Url, PublishUrl(html)).Query)["reportFile"];
             Assert.EndsWith("user\\admin\\" + period + "\\Account Summary.rdl", ran);
-            Assert.Contains("<td>201000001</td>", html);
+            Assert.Contains(MarchCpuRow("101000002", "Payroll"), html);
+            Assert.DoesNotContain("<td>201000001</td>", html);
             html = jsmith.Get(open);
             Assert.Contains(WebLabels.ReportAccessHeading, html);
             Assert.Contains(SharedMessages.REPORT_ACCESS_ERROR, html);

@@ -149,10 +149,10 @@ INSERT INTO CIMSReportToReportGroup (ReportID, ReportGroupID, Sequence) VALUES
 -- P02_RateCode (opened with RateCode and RateGroupNumber in the query string) and is in no report group.
 INSERT INTO CIMSReport (ReportID, ReportName, ReportFile, ReportDescription, ReportTemplateFile, UserID) VALUES
     (101, 'Invoice by Account Level', 'P01_DateStart.rdl', 'Cost by account at an invoice level, over a date range and an account range', NULL, NULL),
-    (102, 'Rate Code Usage', 'P02_RateCode.rdl', 'Usage of rate codes and rate groups', NULL, NULL),
-    (104, 'Yearly Cost', 'P04_year.rdl', 'Cost by period of a year', NULL, NULL),
-    (105, 'Period Cost', 'P05_YearPeriodStart.rdl', 'Cost of an accounting period', NULL, NULL),
-    (106, 'Period Variance', 'P06_VarDateStart.rdl', 'Cost of a period against the previous period or last year', NULL, NULL),
+    (102, 'Rate Code Usage', 'P02_RateCode.rdl', 'Usage of a rate code and of a rate group', NULL, NULL),
+    (104, 'Yearly Cost', 'P04_year.rdl', 'Cost by period and by rate group of a year, and identifiers', NULL, NULL),
+    (105, 'Period Cost', 'P05_YearPeriodStart.rdl', 'Cost of an accounting period, and the rates of a rate group', NULL, NULL),
+    (106, 'Period Variance', 'P06_VarDateStart.rdl', 'Cost of a period against the previous period or last year, and usage of rate codes', NULL, NULL),
     (107, 'Usage Details', 'P07_TopN.rdl', 'Top charges, transactions, rates, invoices and loads', NULL, NULL);
 
 SELECT setval('cimsreport_reportid_seq', (SELECT MAX(ReportID) FROM CIMSReport));

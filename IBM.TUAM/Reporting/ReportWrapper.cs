@@ -85,7 +85,8 @@ namespace IBM.TUAM.Reporting
         }
 
         /// <summary>
-        /// Writes the definition with the parameter values as defaults (template parameters only, or all).
+        /// Writes the definition with the parameter values as defaults (template parameters only, or all; then
+        /// each such parameter is hidden, so that report.aspx runs the report with its default).
         /// </summary>
         internal void Save(string path, bool templatesOnly)
         {
@@ -98,6 +99,12 @@ namespace IBM.TUAM.Reporting
                 if (parameter.HasValue && (parameter.IsTemplate || !templatesOnly))
                 {
                     SetDefault((XmlElement)elements[i], ns, parameter);
+                    if (!templatesOnly)
+                    {
+                        XmlNode hidden = elements[i].SelectSingleNode("rd:Hidden", ns)
+                            ?? elements[i].AppendChild(document.CreateElement("Hidden", document.DocumentElement.NamespaceURI));
+                        hidden.InnerText = "true";
+                    }
                 }
             }
             string folder = Path.GetDirectoryName(Path.GetFullPath(path));

@@ -121,7 +121,15 @@ namespace Microsoft.Reporting.WebForms
         private static string HtmlRow(string cellTag, IEnumerable<string> cells)
         {
             return "<tr>" + string.Concat(cells.Select(
-                c => "<" + cellTag + ">" + HttpUtility.HtmlEncode(c) + "</" + cellTag + ">")) + "</tr>";
+                c => "<" + cellTag + ">" + HtmlCell(c) + "</" + cellTag + ">")) + "</tr>";
+        }
+
+        /// <summary>A cell's text; an address of the site's report page (a drill-down) is a link to it.</summary>
+        private static string HtmlCell(string text)
+        {
+            string encoded = HttpUtility.HtmlEncode(text);
+            return text.StartsWith("report.aspx?", StringComparison.OrdinalIgnoreCase)
+                ? "<a href=\"" + encoded + "\" target=\"_blank\">" + encoded + "</a>" : encoded;
         }
 
         private byte[] RenderPdf()
