@@ -40,9 +40,7 @@ namespace IBM.TUAM.Tests
             Assert.Throws<FileNotFoundException>(() => new DbHelper());
 
             File.WriteAllText(registry, File.ReadAllText(TestEnvironment.RegistryFile).Replace("reporting=\"TUAMDB\"", "reporting=\"NODB\""));
-            Assert.False(DataSource.ReportingDataSource.IsValid());
-            DataSourceNotFoundException notFound = Assert.Throws<DataSourceNotFoundException>(() => new DbHelper().ExecuteScalar("SELECT 1"));
-            Assert.Equal("NODB", notFound.DatasourceName);
+            Assert.Equal("NODB", Assert.Throws<DataSourceNotFoundException>(() => new DbHelper()).DatasourceName);
 
             string text = File.ReadAllText(TestEnvironment.RegistryFile);
             int port = text.IndexOf("Port=") + 5;

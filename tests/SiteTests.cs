@@ -185,7 +185,15 @@ namespace IBM.TUAM.Tests
         {
             string registry = File.ReadAllText(SiteRegistry);
             WithRegistry(registry.Replace("reporting=\"TUAMDB\"", "reporting=\"NODB\""), () =>
-                Assert.Contains(string.Format(WebLabels.DataSourceNotFound, "NODB"), new SiteSession().Get("login.aspx")));
+            {
+                // Session_Start finds no reporting data source: errors/datasource.aspx; then the session's pages show
+                // error.aspx, where the admin fetches the registry from the TUAM server.
+                SiteSession session = new SiteSession();
+                Assert.Contains("<span id=\"ErrorLabel\">" + string.Format(DataAccessMessages.DATASOURCE_DOES_NOT_EXIST_ERROR, "NODB") + "<", session.Get("login.aspx"));
+                Assert.Contains(string.Format(WebLabels.DataSourceNotFound, "NODB"), session.Get("login.aspx"));
+                Assert.Contains(WebLabels.LoginStatusLabel, session.Post("LoginButton",
+                    Values("ServerURLTextBox", TestEnvironment.ServerUrl, "AdminUserIdTextBox", "admin", "PasswordTextBox", "ldapadmin")));
+            });
             string badPort = System.Text.RegularExpressions.Regex.Replace(registry, "Port=\\d+", "Port=1");
             WithRegistry(badPort, () =>
                 Assert.Contains(string.Format(SharedMessages.DATASOURCE_INVALID_ERROR.Replace("\n", "<br />"), "TUAMDB"),
@@ -199,12 +207,35 @@ namespace IBM.TUAM.Tests
             string html = session.Get("errors/reportviewer.aspx");
             Assert.Contains(WebLabels.ReportViewerNotFound, html);
             Assert.Contains(WebLabels.DownloadReportViewer, html);
-            session.Get("errors/datasource.aspx");
-            Assert.Equal(System.Net.HttpStatusCode.OK, session.Status);
-            Assert.Contains("id=\"ErrorLabel\"", session.Html);
 
             // Any other exception in a page (Publish.aspx without a report) shows the general message.
             Assert.Contains(SharedMessages.GENERAL_WEB_ERROR.Replace("\n", "<br />"), SiteSession.LoggedOn("jsmith", "jsmith123").Get("Publish.aspx"));
+
+            // Running a report with the Report Viewer's assembly missing (the site restarts without it, then with it).
+            string renderer = Path.Combine(TestEnvironment.SiteRoot, "bin", "Microsoft.Reporting.WebForms.dll");
+            string notFound = SharedMessages.REPORT_VIEWER_NOT_FOUND_ERROR.Replace("\n", "<br />");
+            Func<string, string> runUntil = expected =>
+            {
+                string page = "";
+                for (int i = 0; i < 40 && !page.Contains(expected); i++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    page = SiteSession.LoggedOn("jsmith", "jsmith123").Get("report.aspx?reportFile=R002.rdl&reportName=R002&type=reports");
+                }
+                return page;
+            };
+            File.Move(renderer, renderer + ".off");
+            try
+            {
+                html = runUntil(notFound);
+                Assert.Contains(notFound, html);
+                Assert.Contains(WebLabels.DownloadReportViewer, html);
+            }
+            finally
+            {
+                File.Move(renderer + ".off", renderer);
+                runUntil("class=\"report\"");
+            }
         }
 
         [Fact]

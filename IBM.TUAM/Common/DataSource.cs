@@ -42,14 +42,6 @@ namespace IBM.TUAM.Common
             connectionString = element.GetAttribute("ConnectionString");
         }
 
-        /// <summary>
-        /// A data source that the registry names but does not hold: it is not valid and has no connection.
-        /// </summary>
-        private DataSource(string name)
-        {
-            this.name = name;
-        }
-
         public string Name { get { return name; } }
 
         public ConnectionType ConnectionType { get { return connectionType; } }
@@ -72,8 +64,8 @@ namespace IBM.TUAM.Common
         }
 
         /// <summary>
-        /// The data source that the registry names for reporting (when the registry does not hold it,
-        /// using it raises DataSourceNotFoundException).
+        /// The data source that the registry names for reporting; DataSourceNotFoundException when the registry
+        /// does not hold it.
         /// </summary>
         public static DataSource ReportingDataSource
         {
@@ -89,7 +81,7 @@ namespace IBM.TUAM.Common
                         return new DataSource(element);
                     }
                 }
-                return new DataSource(reportingName);
+                throw new DataSourceNotFoundException(reportingName);
             }
         }
 
@@ -98,10 +90,6 @@ namespace IBM.TUAM.Common
         /// </summary>
         internal DbConnection CreateConnection()
         {
-            if (connectionString == null)
-            {
-                throw new DataSourceNotFoundException(name);
-            }
             return new NpgsqlConnection(connectionString);
         }
 

@@ -4,10 +4,13 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using System.Web.UI.WebControls;
 using System.Xml;
 using IBM.TUAM.Common;
 using IBM.TUAM.Data;
+using IBM.TUAM.Exceptions;
 using Microsoft.Reporting.WebForms;
 
 namespace IBM.TUAM.Reporting
@@ -19,19 +22,29 @@ namespace IBM.TUAM.Reporting
     {
         private static readonly Regex parameterReference = new Regex(@"^=\s*Parameters!(\w+)\.Value\s*$", RegexOptions.IgnoreCase);
 
-        private readonly ReportViewer viewer = new ReportViewer();
+        // Typed WebControl, so that this class loads when the Report Viewer assembly does not.
+        private readonly WebControl viewer;
         private ReportWrapper report;
 
+        /// <summary>
+        /// Creates the Report Viewer control; raises ReportViewerNotFoundException when its assembly can't be loaded.
+        /// </summary>
         public ReportViewerManager()
         {
-            viewer.ID = "ReportViewer1";
-            viewer.ProcessingMode = ProcessingMode.Local;
+            try
+            {
+                viewer = CreateViewer();
+            }
+            catch (Exception e) when (e is FileNotFoundException || e is FileLoadException || e is TypeLoadException)
+            {
+                throw new ReportViewerNotFoundException(e);
+            }
         }
 
         /// <summary>
         /// The Report Viewer control.
         /// </summary>
-        public ReportViewer Viewer
+        public WebControl Viewer
         {
             get { return viewer; }
         }
@@ -44,7 +57,7 @@ namespace IBM.TUAM.Reporting
             this.report = report;
             XmlDocument definition = report.Definition;
             XmlNamespaceManager ns = ReportWrapper.CreateNamespaceManager(definition);
-            LocalReport localReport = viewer.LocalReport;
+            LocalReport localReport = ((ReportViewer)viewer).LocalReport;
             localReport.DisplayName = report.Name;
             localReport.LoadReportDefinition(new StringReader(definition.OuterXml));
 
@@ -95,7 +108,7 @@ namespace IBM.TUAM.Reporting
             }
             string[] streams;
             Warning[] warnings;
-            return viewer.LocalReport.Render(renderFormat, null, out mimeType, out encoding, out extension, out streams, out warnings);
+            return ((ReportViewer)viewer).LocalReport.Render(renderFormat, null, out mimeType, out encoding, out extension, out streams, out warnings);
         }
 
         /// <summary>
@@ -124,6 +137,12 @@ namespace IBM.TUAM.Reporting
         public bool PublishedReportExists(string reportType, string format, string location, string subLocation, string period, string name)
         {
             return File.Exists(PublishedReportPath(reportType, format, location, subLocation, period, name));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WebControl CreateViewer()
+        {
+            return new ReportViewer { ID = "ReportViewer1", ProcessingMode = ProcessingMode.Local };
         }
 
         private static string PublishedReportPath(string reportType, string format, string location, string subLocation, string period, string name)
