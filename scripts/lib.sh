@@ -72,7 +72,7 @@ start_site() {
     (cd "$SITE" && TMPDIR="$VAR/aspnet-tmp" MONO_IOMAP=all exec fastcgi-mono-server4 --applications=/:"$SITE" \
         --socket=tcp:127.0.0.1:"$TUAM_FCGI_PORT" >"$VAR/fastcgi.log" 2>&1) &
     PIDS+=($!)
-    sed -e "s|@VAR@|$VAR|g" -e "s|@SITE@|$SITE|g" -e "s|@ADDRESS@|$TUAM_ADDRESS|g" \
+    sed -e "s|@VAR@|$VAR|g" -e "s|@SITE@|$SITE|g" -e "s|@ROOT@|$ROOT|g" -e "s|@ADDRESS@|$TUAM_ADDRESS|g" \
         -e "s|@PORT@|$TUAM_PORT|g" -e "s|@FCGI_PORT@|$TUAM_FCGI_PORT|g" "$ROOT/scripts/nginx.conf" >"$VAR/nginx/nginx.conf"
     nginx -c "$VAR/nginx/nginx.conf" &
     PIDS+=($!)

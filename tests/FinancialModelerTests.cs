@@ -12,7 +12,8 @@ using Xunit;
 namespace IBM.TUAM.Tests
 {
     /// <summary>
-    /// The FinancialModeler web service, called over HTTP POST through the site.
+    /// The FinancialModeler web service, called with SOAP through the site, with an intranet logon of the Windows
+    /// accounts stand-in (stubs/WindowsAccounts/users.txt).
     /// </summary>
     public class FinancialModelerTests
     {
@@ -23,10 +24,13 @@ namespace IBM.TUAM.Tests
             TestEnvironment.UseRegistry();
         }
 
+        private static XElement Call(string method, params string[] nameValues) => CallAs("admin:winadmin", method, nameValues);
+
         /// <summary>
-        /// Calls a web method with SOAP, as the FinancialModeler client does, and returns its result element.
+        /// Calls a web method with SOAP and an intranet logon (userid:password), as the FinancialModeler client does,
+        /// and returns its result element.
         /// </summary>
-        private static XElement Call(string method, params string[] nameValues)
+        private static XElement CallAs(string logon, string method, params string[] nameValues)
         {
             XElement call = new XElement(ns + method);
             for (int i = 0; i < nameValues.Length; i += 2)
@@ -39,6 +43,7 @@ namespace IBM.TUAM.Tests
             {
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers["SOAPAction"] = "\"" + ns.NamespaceName + method + "\"";
+                client.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(logon));
                 client.Encoding = Encoding.UTF8;
                 string xml = client.UploadString(TestEnvironment.SiteUrl + "FinancialModelerService.asmx", envelope.ToString());
                 return XElement.Parse(xml).Descendants(ns + method + "Result").SingleOrDefault() ?? new XElement(ns + method + "Result");
@@ -51,8 +56,13 @@ namespace IBM.TUAM.Tests
             return decimal.Parse((string)rate.Element(ns + "TotalUnits"), CultureInfo.InvariantCulture);
         }
 
+        private static void IntranetAutoLogin(string value)
+        {
+            new DbHelper().ExecuteNonQuery("UPDATE CIMSConfigOptions SET PropertyValue = '" + value + "' WHERE PropertyName = 'IntranetAutoLogin'", new System.Data.Common.DbParameter[0]);
+        }
+
         [Fact]
-        public void Login()
+        public void LoginAndIntranetAutoLogin()
         {
             XElement admin = Call("Login", "userid", "admin", "password", "admin123");
             Assert.Equal("Ann Admin", (string)admin.Element(ns + "Name"));
@@ -60,6 +70,19 @@ namespace IBM.TUAM.Tests
             Assert.Equal("false", (string)Call("Login", "userid", "jsmith", "password", "jsmith123").Element(ns + "HasAccess"));
             Assert.Null(Call("Login", "userid", "admin", "password", "wrong").Element(ns + "UserId"));
             Assert.Null(Call("AutoLogin").Element(ns + "UserId"));
+            IntranetAutoLogin("Y");
+            try
+            {
+                XElement auto = Call("AutoLogin");
+                Assert.Equal(new[] { "admin", "Ann Admin", "true" }, new[] { "UserId", "Name", "HasAccess" }.Select(e => (string)auto.Element(ns + e)));
+                Assert.Equal("false", (string)CallAs("jsmith:winjsmith", "AutoLogin").Element(ns + "HasAccess"));
+                WebException refused = Assert.Throws<WebException>(() => CallAs("admin:admin123", "AutoLogin"));
+                Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)refused.Response).StatusCode);
+            }
+            finally
+            {
+                IntranetAutoLogin("N");
+            }
         }
 
         [Fact]
