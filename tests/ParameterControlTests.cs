@@ -308,7 +308,8 @@ namespace IBM.TUAM.Tests
             Assert.Equal(new[] { "2026-03-01", "2026-03-31", Money(Jsmiths + "StartDate >= '2026-03-01' AND EndDate <= '2026-03-31'") }, rows[0].Skip(2));
             Assert.Equal(new[] { "2026-02-01", "2026-02-28", Money(Jsmiths + "StartDate >= '2026-02-01' AND EndDate <= '2026-02-28'") }, rows[1].Skip(2));
             Assert.Equal(new[] { "MEMGBH", "TAPEGB" }, Column(html, "RateCodes", 0));
-            Assert.Equal(new[] { "MEMGBH", "TAPEGB" }, new[] { Chosen(Open("jsmith", Variance), "RateCode1List"), Chosen(Open("jsmith", Variance), "RateCode2List") });
+            jsmith = Open("jsmith", Variance);
+            Assert.Equal(new[] { "MEMGBH", "TAPEGB" }, new[] { Chosen(jsmith, "RateCode1List"), Chosen(jsmith, "RateCode2List") });
             rows = Rows(Submit(Open("jsmith", Variance), "YearList", "2026", "MonthList", "1", "CompareList", "1"), "Variance");
             Assert.Equal(new[] { "2025-12-01", "2025-12-31", "0" }, rows[1].Skip(2));
             rows = Rows(Submit(Open("jsmith", Variance), "YearList", "2026", "MonthList", "3", "CompareList", "2"), "Variance");

@@ -35,7 +35,7 @@ namespace IBM.TUAM.Reporting
             {
                 viewer = CreateViewer();
             }
-            catch (Exception e) when (e is FileNotFoundException || e is FileLoadException || e is TypeLoadException)
+            catch (Exception e) when (e is FileNotFoundException || e is FileLoadException)
             {
                 throw new ReportViewerNotFoundException(e);
             }
