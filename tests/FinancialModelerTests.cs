@@ -94,8 +94,9 @@ namespace IBM.TUAM.Tests
             Assert.Equal("true", Call("SaveModel", "id", own, "docText", "<model name=\"Mine\" shared=\"false\" creator=\"admin\"/>").Value);
             Call("SaveModel", "id", shared, "docText", "<model name=\"Shared\" shared=\"true\" creator=\"jsmith\"/>");
             Call("SaveModel", "id", other, "docText", "<model name=\"Private\" shared=\"false\" creator=\"jsmith\"/>");
-            Call("SaveModel", "id", bare, "docText", "<model/>");
+            Call("SaveModel", "id", "../" + bare, "docText", "<model/>"); // an ID names a file of the data folder only
             Assert.True(File.Exists(Path.Combine(folder, own + ".xml")));
+            Assert.True(File.Exists(Path.Combine(folder, bare + ".xml")));
             try
             {
                 List<string> names = Call("GetSavedModelList", "userid", "admin").Elements(ns + "Model").Select(m => (string)m.Element(ns + "Name")).ToList();
@@ -106,10 +107,10 @@ namespace IBM.TUAM.Tests
             }
             finally
             {
-                foreach (string id in new[] { own, shared, other, bare })
+                foreach (string id in new[] { own, shared, other, "../" + bare })
                 {
                     Assert.Equal("true", Call("DeleteModel", "id", id).Value);
-                    Assert.False(File.Exists(Path.Combine(folder, id + ".xml")));
+                    Assert.False(File.Exists(Path.Combine(folder, Path.GetFileName(id) + ".xml")));
                 }
             }
         }
@@ -146,6 +147,7 @@ namespace IBM.TUAM.Tests
             Assert.Equal(2, rates.Elements().Count());
             Assert.Equal(all, Units(rates, "CPUHRS"));
             Assert.Equal(outside10, Units(Call("GetRateCodeResources", "rates", "CPUHRS", "accounts", "10", "startDate", "2026-01-01", "endDate", "2026-03-31"), "CPUHRS"));
+            Assert.Equal(0m, Units(Call("GetRateCodeResources", "rates", "CPUHRS", "accounts", "10", "startDate", "2025-01-01", "endDate", "2025-03-31"), "CPUHRS"));
 
             try
             {

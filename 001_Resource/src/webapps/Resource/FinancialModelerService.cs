@@ -37,7 +37,7 @@ public class FinancialModelerService : System.Web.Services.WebService
 
     [WebMethod]
     public bool DeleteModel(string id) {
-        string filename = Path.Combine(Server.MapPath("~/data"), id + ".xml");
+        string filename = Path.Combine(Server.MapPath("~/data"), Path.GetFileName(id) + ".xml");
 
         try { File.Delete(filename); } catch { }
 
@@ -132,7 +132,7 @@ public class FinancialModelerService : System.Web.Services.WebService
                 catch { }
                 finally
                 {
-                    reader.Close();
+                    if (reader != null) reader.Close();
                 }
             }
         }
@@ -145,14 +145,16 @@ public class FinancialModelerService : System.Web.Services.WebService
     {
         bool ret = false;
 
-        string filename = Path.Combine(Server.MapPath("~/data"), id + ".xml");
+        string filename = Path.Combine(Server.MapPath("~/data"), Path.GetFileName(id) + ".xml");
 
         try
         {
-            StreamWriter sw = File.CreateText(filename);
-            sw.Write(docText);
-            sw.Flush();
-            sw.Close();
+            using (StreamWriter sw = File.CreateText(filename))
+            {
+                sw.Write(docText);
+                sw.Flush();
+                sw.Close();
+            }
 
             ret = true;
         }
@@ -308,8 +310,8 @@ LEFT OUTER JOIN CIMSSummary S
     ON S.RateCode = R.RateCode
     AND S.RateTable = R.RateTable
     AND S.EndDate Between @startdate and @enddate
-WHERE R.RateCode in ({0})
 {1}
+WHERE R.RateCode in ({0})
 GROUP BY R.RateCode",
             sqlInRates, sqlInAccounts);
 
@@ -421,7 +423,7 @@ GROUP BY R.RateCode",
         catch
         {
             ret = false;
-            tran.Rollback();
+            if (tran != null) tran.Rollback();
         }
         finally
         {
