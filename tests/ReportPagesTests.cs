@@ -153,6 +153,14 @@ WHERE s.AccountCode = '" + account + "' AND r.RateGroupID = 1 AND s.StartDate = 
 
             session.Get(Match(html, "id=\"ReturnLink\" href=\"([^\"]*)\""));
             Assert.NotNull(session.FindName("AccountPrefix$ParameterTextBox"));
+
+            // A multi-valued text parameter is asked for; the server URL parameter is the site's, whatever the query holds.
+            File.WriteAllText(Path.Combine(Reports, "custom", "Codes.rdl"), File.ReadAllText(Path.Combine(Reports, "R002.rdl")).Replace("</ReportParameters>",
+                "<ReportParameter Name=\"ServerUrl\"><DataType>String</DataType><Prompt>ServerUrl</Prompt><Hidden>true</Hidden></ReportParameter>" +
+                "<ReportParameter Name=\"Codes\"><DataType>String</DataType><Prompt>Codes</Prompt><MultiValue>true</MultiValue></ReportParameter></ReportParameters>"));
+            session.Get("report.aspx?reportFile=Codes.rdl&reportName=Codes");
+            Assert.NotNull(session.FindName("Codes$ParameterTextBox"));
+            Assert.Contains("<p>ServerUrl: " + TestEnvironment.SiteUrl + "</p>", session.Get("report.aspx?reportFile=Codes.rdl&Codes=1/2"));
         }
 
         [Fact]
@@ -165,6 +173,10 @@ WHERE s.AccountCode = '" + account + "' AND r.RateGroupID = 1 AND s.StartDate = 
             Assert.Contains("<td>" + Text(cpu) + "</td>", html);
             Assert.Matches("id=\"ReturnLink\" href=\"[^\"]*reportlist.aspx\"", html);
             Assert.Matches("id=\"ReturnLink\" href=\"javascript:window.close\\(\\);\">" + WebLabels.CloseText + "<", session.Get(R002));
+            html = session.Get(R002.Replace("Unassigned+Summary", "R%26D+Costs") + "&mainList=true&returnUrl=http://example.com/");
+            Assert.Matches("id=\"ReturnLink\" href=\"[^\"]*reportlist.aspx\"", html); // a return address on another site is not offered
+            Assert.Contains(">R&amp;D Costs</span>", html);
+            Assert.Contains("id=\"ReportViewer1\"", session.Get("reportviewer.aspx")); // opened without a report
 
             html = session.Get(R001 + "&drill=true");
             Assert.DoesNotContain("ctl00_MainMenu", html);
@@ -250,6 +262,14 @@ WHERE s.AccountCode = '" + account + "' AND r.RateGroupID = 1 AND s.StartDate = 
             html = jsmith.Get(open);
             Assert.Contains(WebLabels.ReportAccessHeading, html);
             Assert.Contains(SharedMessages.REPORT_ACCESS_ERROR, html);
+            foreach (string other in new[] { "user%2fjsmith%2f..%2fadmin", "group%2fUSERS%2f..%2f..%2fuser%2fadmin" })
+            {
+                Assert.Contains(SharedMessages.REPORT_ACCESS_ERROR, jsmith.Get(open.Replace("user%2fadmin", other)));
+            }
+            Assert.DoesNotContain("id=\"ReportViewer1\"", jsmith.Get("report.aspx?reportFile=" + HttpUtility.UrlEncode(ran.Replace('\\', '/'))));
+            Assert.DoesNotContain("<Report", jsmith.Get("reportdownload.aspx?type=reports&path=../../R001.rdl"));
+            jsmith.Get("Publish.aspx?type=reports&reportFile=R001.rdl&reportName=Mine"); // no controlId: the report of the address
+            Assert.Contains(string.Format(WebLabels.PublishReport, "Mine"), jsmith.Html);
 
             jsmith.Get(pdf);
             Assert.Equal("application/pdf", jsmith.ContentType);
@@ -333,7 +353,8 @@ WHERE StartDate = '2026-03-01' AND RateCode IN ('CPUHRS', 'DISKGB') GROUP BY Rat
                 Assert.Equal("DISKGB", Selected(html, "RateCode2List"));
                 Assert.Equal("1", InputValue(html, "RateCode1Decimals"));
                 Assert.Equal(WebLabels.Update, InputValue(html, "SubmitButton"));
-                Assert.Contains(string.Format(WebLabels.ReportUpdated, name), session.Post("SubmitButton", Values("RateCode2List", "MEMGBH")));
+                Assert.Contains(string.Format(WebLabels.ReportUpdated, name), session.Post("SubmitButton", Values("RateCode2List", "MEMGBH",
+                    "ReportFileNameHidden", "../" + report[1]))); // the report's file stays in the custom reports
                 Assert.Contains("<Value>MEMGBH</Value>", File.ReadAllText(file));
 
                 session.Get("CreateReport.aspx");

@@ -231,7 +231,7 @@ public partial class CreateReport : IBM.TUAM.Web.UI.Page
 
     protected void ContinueButton_Click(object sender, EventArgs e)
     {
-        Response.Redirect("~/CreateReport.aspx");
+        Response.Redirect("~/CreateReport.aspx?type=" + this.ReportType);
     }
 
     protected void DeleteButton_Click(object sender, EventArgs e)
@@ -401,7 +401,7 @@ public partial class CreateReport : IBM.TUAM.Web.UI.Page
                 }
             }
 
-            return this.ReportFileNameHidden.Value;
+            return Path.GetFileName(this.ReportFileNameHidden.Value);
         }
 
         set

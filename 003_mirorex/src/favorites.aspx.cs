@@ -103,7 +103,7 @@ public partial class FavoritesDisplay : IBM.TUAM.Web.UI.Page
             runReportNode.ImageUrl = "~/images/rdl.gif";
             runReportNode.NavigateUrl = String.Format("~/report.aspx?reportId={0}&reportFile={1}&reportName={2}&type={3}&mainList=true",
                 reportRow["ReportId".ToUpperInvariant()],
-                reportRow["ReportFile".ToUpperInvariant()],
+                Server.UrlEncode(reportRow["ReportFile".ToUpperInvariant()].ToString()),
                 Server.UrlEncode(reportRow["ReportName".ToUpperInvariant()].ToString().TrimEnd()),
                 ReportType);
 

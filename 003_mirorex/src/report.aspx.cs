@@ -61,14 +61,14 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
                     // Build a list of Imbedded Parameters defined for this control
                     foreach (string parameterName in control.ReportParameterNames)
                     {
-                        if (!imbeddedParameters.Contains(parameterName)) imbeddedParameters.Add(parameterName.ToLowerInvariant());
+                        if (!imbeddedParameters.Contains(parameterName.ToLowerInvariant())) imbeddedParameters.Add(parameterName.ToLowerInvariant());
                     }
                 }
             }
             // Otherwise, use general control
             else
             {
-                if (!parametersList.Contains(param.Name)) parametersList.Add(param.Name.ToLowerInvariant());
+                if (!parametersList.Contains(param.Name.ToLowerInvariant())) parametersList.Add(param.Name.ToLowerInvariant());
             }
         }
 
@@ -109,7 +109,7 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
         }
         if (!(Page.IsPostBack))
         {
-            ReportName.Text = ReportNameText;
+            ReportName.Text = HttpUtility.HtmlEncode(ReportNameText);
             SubmitButton.Text = WebLabels.OK;
             CancelButton.Text = WebLabels.CANCEL;
             ParameterPromptLabel.Text = WebLabels.ReportParameterPrompt;
@@ -121,7 +121,7 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
             }
         }
 
-        Page.Title = String.Format(WebLabels.ReportTitle, ReportNameText);
+        Page.Title = String.Format(WebLabels.ReportTitle, HttpUtility.HtmlEncode(ReportNameText));
         Page.SetFocus(this.SubmitButton);
     }
 
@@ -228,7 +228,7 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
     {
         get
         {
-            return Request.Url.AbsoluteUri.Substring(0, Request.Url.AbsoluteUri.LastIndexOf("/") + 1);
+            return Request.Url.GetLeftPart(UriPartial.Path).Substring(0, Request.Url.GetLeftPart(UriPartial.Path).LastIndexOf("/") + 1);
         }
     }
 
@@ -260,11 +260,17 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
             // If not, throw exception, else create the path
             if (Request.QueryString["published"] != null)
             {
+                // Keep the file inside the published reports of its type, named from there
+                string folder = System.IO.Path.GetFullPath(System.IO.Path.Combine(ConfigSettings.LocationSavedReports, ReportType));
+                string fullName = System.IO.Path.GetFullPath(System.IO.Path.Combine(folder, reportFileName.Replace('/', '\\')));
+                if (!fullName.StartsWith(folder + System.IO.Path.DirectorySeparatorChar)) throw new IBM.TUAM.Exceptions.IllegalAccessException();
+                reportFileName = fullName.Substring(folder.Length + 1).Replace('\\', '/');
+
                 // User
                 if (reportFileName.StartsWith("user"))
                 {
                     // Check to see if user has permission to access file
-                    if (reportFileName.Substring(5, User.Name.Length).Equals(User.Name) || User.IsInRole("Admin"))
+                    if (reportFileName.StartsWith("user/" + User.Name + "/") || User.IsInRole("Admin"))
                     {
                         string path = System.IO.Path.Combine(ConfigSettings.LocationSavedReports, ReportType);
                         return System.IO.Path.Combine(path, reportFileName.Replace('/', '\\'));
@@ -278,7 +284,7 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
                 else if (reportFileName.StartsWith("group"))
                 {
                     // Check to see if user has permission to access file
-                    if (reportFileName.Substring(6, User.GroupId.Length).Equals(User.GroupId) || User.IsInRole("Admin"))
+                    if (reportFileName.StartsWith("group/" + User.GroupId + "/") || User.IsInRole("Admin"))
                     {
                         string path = System.IO.Path.Combine(ConfigSettings.LocationSavedReports, ReportType);
                         return System.IO.Path.Combine(path, reportFileName.Replace('/', '\\'));
@@ -295,10 +301,10 @@ public partial class Report_ : IBM.TUAM.Web.UI.Page
                     return System.IO.Path.Combine(path, reportFileName.Replace('/', '\\'));
                 }
             }
-            // If not stored published report, just return file name from querystring
+            // If not stored published report, just return file name from querystring, without its folders
             else
             {
-                return reportFileName;
+                return System.IO.Path.GetFileName(reportFileName);
             }
         }
     }

@@ -156,7 +156,7 @@ function OnClientListChanged(srcId, textId)
 
             if (item.Value.Length <= len)
             {
-                if ((!ConfigSettings.ClientDropdownExactLen) || (item.Value.Length == length))
+                if ((!ConfigSettings.ClientDropdownExactLen) || (item.Value.Length == len))
                 {
                     AccountStartList.Items.Add(item);
                     AccountEndList.Items.Add(new ListItem(item.Text, item.Value));

@@ -65,7 +65,11 @@ namespace ASP {
                 string reportTypePath = System.IO.Path.Combine(IBM.TUAM.Common.ConfigurationSettings.Current.LocationSavedReports, ReportType);
                 string reportPath = Request.QueryString["path"];
                 if ((reportPath != null)) {
-                    return System.IO.Path.Combine(reportTypePath, reportPath.Replace('/', '\\'));
+                    // Keep the report inside the published reports of its type
+                    reportPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(reportTypePath, reportPath.Replace('/', '\\')));
+                    if (reportPath.StartsWith(System.IO.Path.GetFullPath(reportTypePath) + System.IO.Path.DirectorySeparatorChar)) {
+                        return reportPath;
+                    }
                 }
                 return "";
             }
@@ -326,7 +330,8 @@ namespace ASP {
                     else {
                         controlId = "";
                     }
-                    Guid guid = new Guid(controlId);
+                    Guid guid;
+                    Guid.TryParse(controlId, out guid);
                     if ((report.UniqueId.Equals(guid) == false)) {
                         report = null;
                     }
@@ -359,7 +364,7 @@ namespace ASP {
         
         private string ServerPath {
             get {
-                return Request.Url.AbsoluteUri.Substring(0, (Request.Url.AbsoluteUri.LastIndexOf("/") + 1));
+                return Request.Url.GetLeftPart(UriPartial.Path).Substring(0, (Request.Url.GetLeftPart(UriPartial.Path).LastIndexOf("/") + 1));
             }
         }
         
@@ -406,9 +411,9 @@ namespace ASP {
             get {
                 string openWindowJavaScript;
                 string helpFile = "h_publishing_reports.html";
-                string xhtmlFilePath = string.Format("~/help/xhtml/{0}/{1}", System.Globalization.CultureInfo.InvariantCulture.TwoLetterISOLanguageName, helpFile);
+                string xhtmlFilePath = string.Format("~/help/xhtml/{0}/{1}", System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName, helpFile);
                 if ((System.IO.File.Exists(MapPath(xhtmlFilePath)) == false)) {
-                    xhtmlFilePath = string.Format("~/help/xhtml/{0}/{1}", System.Globalization.CultureInfo.InvariantCulture.ToString().Replace("-", "_"), helpFile);
+                    xhtmlFilePath = string.Format("~/help/xhtml/{0}/{1}", System.Globalization.CultureInfo.CurrentCulture.ToString().Replace("-", "_"), helpFile);
                 }
                 if (System.IO.File.Exists(MapPath(xhtmlFilePath))) {
                     openWindowJavaScript = xhtmlFilePath.Substring(2);
@@ -440,7 +445,7 @@ namespace ASP {
                 DataTable dt = DataCollection.GetClientListForUser(User.Name, iClientLen);
                 foreach (DataRow dr in dt.Rows) {
                     if (dr["AccountCode".ToUpperInvariant()].ToString().Trim().Length <= iExactLen) {
-                        if ((!ConfigSettings.ClientDropdownExactLen) || (dr["AccountCode".ToUpperInvariant()].ToString().Trim().Length == iClientLen)) {
+                        if ((!ConfigSettings.ClientDropdownExactLen) || (dr["AccountCode".ToUpperInvariant()].ToString().Trim().Length == iExactLen)) {
                             bHasClients = true;
                             break;
                         }
@@ -554,7 +559,7 @@ namespace ASP {
                      dr["AccountName".ToUpperInvariant()]);
                     li.Value = dr["AccountCode".ToUpperInvariant()].ToString().Trim();
                     if (li.Value.Length <= iExactLen) {
-                        if ((!ConfigSettings.ClientDropdownExactLen) || (li.Value.Length == iClientLen)) {
+                        if ((!ConfigSettings.ClientDropdownExactLen) || (li.Value.Length == iExactLen)) {
                             DDListLocation.Items.Add(li);
                         }
                     }

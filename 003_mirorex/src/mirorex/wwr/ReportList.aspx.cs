@@ -129,7 +129,7 @@ public class ReportList : IBM.TUAM.Web.UI.Page, System.Web.SessionState.IRequire
                     // Report exists.
                     // Get the name and value.
                     string name = row["ReportName"].ToString().TrimEnd();
-                    string value = string.Format("~/report.aspx?reportId={0}&reportFile={1}&reportTemplate={2}&reportName={3}&type={4}&mainList=true", row["ReportId"], row["ReportFile"], row["ReportTemplateFile"], Server.UrlEncode(name), ReportType);
+                    string value = string.Format("~/report.aspx?reportId={0}&reportFile={1}&reportTemplate={2}&reportName={3}&type={4}&mainList=true", row["ReportId"], Server.UrlEncode(reportName), row["ReportTemplateFile"], Server.UrlEncode(name), ReportType);
                     parentNode.ChildNodes.Add(new TreeNode(name, value));
                 }
             }
@@ -161,7 +161,7 @@ public class ReportList : IBM.TUAM.Web.UI.Page, System.Web.SessionState.IRequire
                     // Report is unrestricted (no user ID) or restricted to the current user or visible.
                     //  Get the name and value.
                     string name = row["ReportName".ToUpperInvariant()].ToString().TrimEnd();
-                    string value = string.Format("~/report.aspx?reportId={0}&reportFile={1}&reportName={2}&type={3}&mainList=true", row["ReportId".ToUpperInvariant()], row["ReportFile".ToUpperInvariant()], Server.UrlEncode(name), ReportType);
+                    string value = string.Format("~/report.aspx?reportId={0}&reportFile={1}&reportName={2}&type={3}&mainList=true", row["ReportId".ToUpperInvariant()], Server.UrlEncode(reportName), Server.UrlEncode(name), ReportType);
 
                     // Add report to treenode.
                     treeNode.ChildNodes.Add(new TreeNode(name, value));

@@ -78,10 +78,10 @@ public partial class _ReportViewer : Page, IRequiresSessionState
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)
+        if (!Page.IsPostBack && this.PreviousPage != null)
         {
-            Page.Title = string.Format(CultureInfo.CurrentCulture, WebLabels.ReportViewerTitle, this.ReportNameText);
-            ReportName.Text = this.ReportNameText;
+            Page.Title = string.Format(CultureInfo.CurrentCulture, WebLabels.ReportViewerTitle, HttpUtility.HtmlEncode(this.ReportNameText));
+            ReportName.Text = HttpUtility.HtmlEncode(this.ReportNameText);
             ReturnLink.Text = WebLabels.Return;
             PublishLink.Text = WebLabels.Publish;
             HelpLink.Text = WebLabels.Help;
@@ -101,7 +101,7 @@ public partial class _ReportViewer : Page, IRequiresSessionState
                 Response.Clear();
                 Response.ClearHeaders();
                 Response.ContentType = mimeType;
-                Response.AddHeader("Content-Disposition", string.Format(CultureInfo.InvariantCulture, "inline;filename={0}.{1}", this.ReportNameText, extension));
+                Response.AddHeader("Content-Disposition", string.Format(CultureInfo.InvariantCulture, "inline;filename={0}.{1}", Uri.EscapeDataString(this.ReportNameText), extension));
                 Response.BinaryWrite(content);
                 Response.End();
             }
@@ -202,8 +202,10 @@ public partial class _ReportViewer : Page, IRequiresSessionState
         {
             string returnUrl = "~/reportlist.aspx";
 
-            // Returns to where QueryString indicates.
-            if (Request.QueryString["returnUrl"] != null)
+            // Returns to where QueryString indicates, on this site.
+            Uri returnUri;
+            if (Request.QueryString["returnUrl"] != null && Uri.TryCreate(Request.Url, Request.QueryString["returnUrl"], out returnUri) &&
+                Uri.Compare(returnUri, Request.Url, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) == 0)
             {
                 returnUrl = Request.QueryString["returnUrl"];
             }

@@ -251,7 +251,7 @@ public partial class parameters_ParameterControl : ReportParameterControlDefault
       if (this.ParameterInfo.MultiValue)
       {
         string profileData = this.Page.User.Profile.GetItem(this.ParameterInfo.Name);
-        this.Values = profileData.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        this.Values = profileData.Split(new char[] { ',' });
       }
       else
       {
