@@ -73,7 +73,7 @@ namespace IBM.TUAM.Tests
             // August 2026 starts on a Saturday.
             Assert.Equal(1, ReportLibrary.GetWeek(new DateTime(2026, 8, 1)));
             Assert.Equal(2, ReportLibrary.GetWeek(new DateTime(2026, 8, 2)));
-            Assert.Equal(5, ReportLibrary.GetWeek(new DateTime(2026, 8, 31)));
+            Assert.Equal(6, ReportLibrary.GetWeek(new DateTime(2026, 8, 31)));
             Assert.Equal(new DateTime(2026, 8, 1), ReportLibrary.GetFirstDayOfWeek(new DateTime(2026, 8, 1)));
             Assert.Equal(new DateTime(2026, 8, 30), ReportLibrary.GetFirstDayOfWeek(new DateTime(2026, 8, 31)));
             Assert.Equal(new DateTime(2026, 11, 1), ReportLibrary.GetFirstDayOfWeek(new DateTime(2026, 11, 7)));

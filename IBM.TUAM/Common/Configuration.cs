@@ -127,8 +127,10 @@ namespace IBM.TUAM.Common
             }
             catch (WebException e)
             {
-                HttpWebResponse response = e.Response as HttpWebResponse;
-                return (response == null) ? HttpStatusCode.Unused : response.StatusCode;
+                using (HttpWebResponse response = e.Response as HttpWebResponse)
+                {
+                    return (response == null) ? HttpStatusCode.Unused : response.StatusCode;
+                }
             }
             catch (UriFormatException)
             {

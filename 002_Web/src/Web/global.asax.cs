@@ -66,7 +66,7 @@ namespace ASP
         void Application_End(object sender, EventArgs e)
         {
             //  Code that runs on application shutdown
-			TUAMLoggerFactory.Logger.Trace(TraceType.SecurityFailure, Level.Standard, this.GetType(), "Application_End", "Web Reporting Application Exit");
+			TUAMLoggerFactory.Logger.Trace(TraceType.Performance, Level.Standard, this.GetType(), "Application_End", "Web Reporting Application Exit");
         }
 
         void Application_Error(object sender, EventArgs e)

@@ -152,7 +152,7 @@ namespace IBM.TUAM {
 
         public static string DrilldownAccountEnd(string accountCode, int accountStart, int accountLength) {
             if (accountCode.Length < accountStart - 1 + accountLength) {
-                accountCode = accountCode.PadRight(accountLength, MaxAccountCharacter);
+                accountCode = accountCode.Substring(Math.Min(accountStart - 1, accountCode.Length)).PadRight(accountLength, MaxAccountCharacter);
             } else {
                 accountCode = accountCode.Substring(accountStart - 1, accountLength);
             }
@@ -212,7 +212,7 @@ namespace IBM.TUAM {
             string accountLength;
             int level;
             if (int.TryParse(invoiceLevel, out level)) {
-                if (accountStructure.Length >= level) {
+                if (level > 0 && accountStructure.Length >= level) {
                     accountLength = accountStructure[level - 1];
                 }
                 else {
@@ -337,8 +337,10 @@ namespace IBM.TUAM {
                 weekNumber = 3;
             } else if (startDate.Day + weekday1 <= 29) {
                 weekNumber = 4;
-            } else {
+            } else if (startDate.Day + weekday1 <= 36) {
                 weekNumber = 5;
+            } else {
+                weekNumber = 6;
             }
             return weekNumber;
         }
