@@ -2,7 +2,7 @@
 # Shared by start.sh and test.sh: PostgreSQL, the TUAM server stand-in and the site (nginx + fastcgi-mono-server4).
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 VAR="${TUAM_VAR:-$ROOT/var}"
-SITE="$ROOT/002_Web/src/Web"
+SITE="$ROOT/IBM.TUAM.WebReporting/Web"
 # A run with its own TUAM_VAR serves a copy of the site, so that runs side by side don't share runtime files.
 if [ -n "${TUAM_VAR:-}" ]; then
     SITE="$VAR/site"
@@ -59,9 +59,9 @@ start_server() {
 }
 
 start_site() {
-    if [ "$SITE" != "$ROOT/002_Web/src/Web" ]; then
+    if [ "$SITE" != "$ROOT/IBM.TUAM.WebReporting/Web" ]; then
         mkdir -p "$SITE"
-        cp -r "$ROOT/002_Web/src/Web/." "$SITE/"
+        cp -r "$ROOT/IBM.TUAM.WebReporting/Web/." "$SITE/"
         rm -rf "$SITE/App_Data"
     fi
     mkdir -p "$VAR/nginx" "$SITE/App_Data" "$SITE/data" "$SITE/reports/custom" "$SITE/reports/saved"
