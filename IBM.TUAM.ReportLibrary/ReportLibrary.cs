@@ -19,46 +19,40 @@ namespace IBM.TUAM {
 
         #region Public Methods
         public static string Text(string key) {
-            string value = ReportLabels.ResourceManager.GetString(key);
-            return value;
+            return ReportLabels.ResourceManager.GetString(key);
         }
 
         public static string FormatedText(string formatKey, params object[] values) {
-            string value = string.Format(CultureInfo.CurrentCulture, 
+            return string.Format(CultureInfo.CurrentCulture, 
                 ReportLabels.ResourceManager.GetString(formatKey), values);
-            return value;
         }
 
         public static string BillingPeriod(string startDate, string endDate) {
             DateTime fromDate = DateTime.ParseExact(startDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
             DateTime toDate = DateTime.ParseExact(endDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
             
-            string billingPeriod = string.Format(CultureInfo.CurrentCulture,
+            return string.Format(CultureInfo.CurrentCulture,
                 ReportLabels.BILLING_PERIOD, fromDate, toDate);
-            return billingPeriod;
         }
 
         public static string DateRange(string startDate, string endDate) {
             DateTime fromDate = DateTime.ParseExact(startDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
             DateTime toDate = DateTime.ParseExact(endDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-            string billingPeriod = string.Format(CultureInfo.CurrentCulture,
+            return string.Format(CultureInfo.CurrentCulture,
                 ReportLabels.DATE_RANGE, fromDate, toDate);
-            return billingPeriod;
         }
 
         public static string DateRange2(string startDate, string endDate) {
             DateTime fromDate = DateTime.ParseExact(startDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
             DateTime toDate = DateTime.ParseExact(endDate, "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-            string billingPeriod = string.Format(CultureInfo.CurrentCulture,
+            return string.Format(CultureInfo.CurrentCulture,
                 ReportLabels.DATE_RANGE2, fromDate, toDate);
-            return billingPeriod;
         }
         public static string ReportRunAt(string reportName, DateTime dateTime) {
-            string runAt = string.Format(CultureInfo.CurrentCulture, 
+            return string.Format(CultureInfo.CurrentCulture, 
                 ReportLabels.REPORT_RUN_AT, reportName, dateTime);
-            return runAt;
         }
 
         public static string HeaderImage(string serverUrl) {
@@ -245,8 +239,7 @@ namespace IBM.TUAM {
             string dateEnd) {
             // sql securing - residency allows longer field length than configurable length (varchar type).  Drilldowns kill the ending characters,
             // this function pads on the ending so the configurable setting stays at its length - pad with the max account character
-            int la = int.Parse(accountLength);
-            accountCodeEnd = accountCodeEnd.PadRight(la, MaxAccountCharacter);
+            accountCodeEnd = accountCodeEnd.PadRight(int.Parse(accountLength), MaxAccountCharacter);
 
             StringBuilder url = new StringBuilder();
             url.AppendFormat("{0}report.aspx?reportFile={1}", serverPath, reportfile);
@@ -358,11 +351,11 @@ namespace IBM.TUAM {
         public static DateTime GetPeriodEnd(string period, string year) {
             DataTable dtPeriod = DataCollection.GetPeriod(int.Parse(year), int.Parse(period));
             //Set a default value based on the period number
-            DateTime startDate = new DateTime(int.Parse(year), ((int.Parse(period) > 12 ? 12 : int.Parse(period))), 1);
+            DateTime endDate = new DateTime(int.Parse(year), ((int.Parse(period) > 12 ? 12 : int.Parse(period))), 1);
             if (dtPeriod.Rows.Count > 0) {
-                startDate = (DateTime)dtPeriod.Rows[0]["PeriodEndDate".ToUpperInvariant()];
+                endDate = (DateTime)dtPeriod.Rows[0]["PeriodEndDate".ToUpperInvariant()];
             }
-            return startDate;
+            return endDate;
         }
 
         public static DateTime GetFirstDayOfWeek(DateTime startDate) {
