@@ -245,7 +245,7 @@ public class FinancialModelerService : System.Web.Services.WebService
         decimal yearDays = monthDays / new decimal(12);
         decimal weeks = timespan.Days / new decimal(7);
 
-        decimal miscDays = (decimal)timespan.Days;
+        decimal miscDays = timespan.Days;
 
         if (type.Equals("Weeks", StringComparison.InvariantCultureIgnoreCase)) { miscDays = weeks; }
         else if (type.Equals("Months", StringComparison.InvariantCultureIgnoreCase)) { miscDays = monthDays; }
@@ -355,7 +355,7 @@ GROUP BY R.RateCode",
     [WebMethod]
     public List<Account> GetAccountCodes()
     {
-        List<Account> xAccounts = new List<Account>();
+        List<Account> accounts = new List<Account>();
 
         string sqlText = "SELECT Distinct AccountCode, AccountName FROM CIMSClient ORDER BY AccountCode";
 
@@ -364,12 +364,12 @@ GROUP BY R.RateCode",
 
         while (reader.Read())
         {
-            xAccounts.Add(new Account(reader.GetString(0).Trim(), reader.IsDBNull(1) ? "" : reader.GetString(1)));
+            accounts.Add(new Account(reader.GetString(0).Trim(), reader.IsDBNull(1) ? "" : reader.GetString(1)));
         }
 
         reader.Close();
 
-        return xAccounts;
+        return accounts;
     }
 
     [WebMethod]

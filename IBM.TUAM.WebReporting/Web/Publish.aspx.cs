@@ -153,45 +153,45 @@ namespace ASP {
         
         private string SubLocation {
             get {
-                string account = "";
+                string subLocation = "";
                 if (Location.Equals("user")) {
-                    account = DDListLocation.Enabled ? DDListLocation.SelectedValue.Normalize() : User.Name.Normalize();
+                    subLocation = DDListLocation.Enabled ? DDListLocation.SelectedValue.Normalize() : User.Name.Normalize();
                 }
                 else {
                     if (Location.Equals("group")) {
-                        account = DDListLocation.Enabled ? DDListLocation.SelectedValue.Normalize() : User.GroupId.Normalize();
+                        subLocation = DDListLocation.Enabled ? DDListLocation.SelectedValue.Normalize() : User.GroupId.Normalize();
                     }
                     else {
                         if (Location.Equals("account")) {
-                            account = DDListLocation.SelectedValue.Normalize();
+                            subLocation = DDListLocation.SelectedValue.Normalize();
                         }
                     }
                 }
-                return account;
+                return subLocation;
             }
         }
         
         private string HelpLinkUrl {
             get {
-                string openWindowJavaScript;
+                string helpUrl;
                 string helpFile = "h_publishing_reports.html";
                 string xhtmlFilePath = string.Format("~/help/xhtml/{0}/{1}", System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName, helpFile);
                 if ((System.IO.File.Exists(MapPath(xhtmlFilePath)) == false)) {
                     xhtmlFilePath = string.Format("~/help/xhtml/{0}/{1}", System.Globalization.CultureInfo.CurrentCulture.ToString().Replace("-", "_"), helpFile);
                 }
                 if (System.IO.File.Exists(MapPath(xhtmlFilePath))) {
-                    openWindowJavaScript = xhtmlFilePath.Substring(2);
+                    helpUrl = xhtmlFilePath.Substring(2);
                 }
                 else {
                     xhtmlFilePath = string.Format("~/help/xhtml/{0}", helpFile);
                     if (System.IO.File.Exists(MapPath(xhtmlFilePath))) {
-                        openWindowJavaScript = xhtmlFilePath.Substring(2);
+                        helpUrl = xhtmlFilePath.Substring(2);
                     }
                     else {
-                        openWindowJavaScript = string.Empty;
+                        helpUrl = string.Empty;
                     }
                 }
-                return string.Format("window.open('{0}','HelpWin', '');return false;", openWindowJavaScript);
+                return string.Format("window.open('{0}','HelpWin', '');return false;", helpUrl);
             }
         }
         

@@ -96,8 +96,7 @@ public partial class FavoritesDisplay : IBM.TUAM.Web.UI.Page
             reportNode.SelectAction = TreeNodeSelectAction.Expand;
             FavoritesTreeView.Nodes.Add(reportNode);
 
-            int reportTypeId = ReportTypeId;
-            TreeNode runReportNode = new TreeNode(reportTypeId.Equals(1) ?
+            TreeNode runReportNode = new TreeNode(ReportTypeId.Equals(1) ?
                 WebLabels.RunReport : WebLabels.RunSpreadsheet);
             reportNode.ChildNodes.Add(runReportNode);
             runReportNode.ImageUrl = "~/images/rdl.gif";

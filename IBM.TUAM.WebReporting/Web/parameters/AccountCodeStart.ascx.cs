@@ -179,7 +179,7 @@ function OnClientListChanged(srcId, textId)
             }
             else if (customItem != null)
             {
-                AccountStartList.SelectedIndex = AccountEndList.Items.IndexOf(customItem);
+                AccountStartList.SelectedIndex = AccountStartList.Items.IndexOf(customItem);
                 AccountStartText.Text = accountCodeStart;
             }
             else

@@ -62,7 +62,7 @@ public class parameters_InvoiceLevel : ReportParameterControl
          DataRow row = accountCodeStructure.Rows[index];
          values[0] = row["StartPosition".ToUpperInvariant()].ToString();
          values[1] = row["AccountLength".ToUpperInvariant()].ToString();
-         values[2] = index == 0 ? row["AccountLength".ToUpperInvariant()].ToString() : accountCodeStructure.Rows[index == 0 ? 0 : index-1]["AccountLength".ToUpperInvariant()].ToString();
+         values[2] = index == 0 ? row["AccountLength".ToUpperInvariant()].ToString() : accountCodeStructure.Rows[index - 1]["AccountLength".ToUpperInvariant()].ToString();
          values[3] = index + 1 < accountCodeStructure.Rows.Count ? accountCodeStructure.Rows[index+1]["AccountLength".ToUpperInvariant()].ToString() : "0";
          values[4] = index + 2 < accountCodeStructure.Rows.Count ? accountCodeStructure.Rows[index + 2]["AccountLength".ToUpperInvariant()].ToString() : "0";
          values[5] = index + 3 < accountCodeStructure.Rows.Count ? accountCodeStructure.Rows[index + 3]["AccountLength".ToUpperInvariant()].ToString() : "0";
