@@ -2,7 +2,8 @@
 # Shared by start.sh and test.sh: PostgreSQL, the TUAM server stand-in and the site (nginx + fastcgi-mono-server4).
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 VAR="${TUAM_VAR:-$ROOT/var}"
-SITE="$ROOT/IBM.TUAM.WebReporting/Web"
+SITE_SOURCE="$ROOT/IBM.TUAM.WebReporting/Web"
+SITE="$SITE_SOURCE"
 # A run with its own TUAM_VAR serves a copy of the site, so that runs side by side don't share runtime files.
 if [ -n "${TUAM_VAR:-}" ]; then
     SITE="$VAR/site"
@@ -59,9 +60,9 @@ start_server() {
 }
 
 start_site() {
-    if [ "$SITE" != "$ROOT/IBM.TUAM.WebReporting/Web" ]; then
+    if [ "$SITE" != "$SITE_SOURCE" ]; then
         mkdir -p "$SITE"
-        cp -r "$ROOT/IBM.TUAM.WebReporting/Web/." "$SITE/"
+        cp -r "$SITE_SOURCE/." "$SITE/"
         rm -rf "$SITE/App_Data"
     fi
     mkdir -p "$VAR/nginx" "$SITE/App_Data" "$SITE/data" "$SITE/reports/custom" "$SITE/reports/saved"
